@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace CustomControlTest
+{
+    public partial class App : Application
+    {
+    }
+}
