@@ -8,6 +8,13 @@ namespace CustomControlTest
         {
             // Builds awrdsDataGrid1 from the XAML; the field is null before this call.
             InitializeComponent();
+
+            awrdsDataGrid1.DataSource = new[]
+            {
+                new { Name = "Best Picture", Year = 2019 },
+                new { Name = "Best Director", Year = 2020 },
+                new { Name = "Lifetime Achievement", Year = 2021 },
+            };
         }
     }
 }
