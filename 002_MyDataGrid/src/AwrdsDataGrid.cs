@@ -83,6 +83,8 @@ namespace MyDataGrid
                 Grid.SetRow(searchBar, 1);
                 grd.Children.Add(searchBar);
 
+                Grid.SetRow(grd, grid.RowDefinitions.Count - 1);
+                Grid.SetColumnSpan(grd, Math.Max(1, grid.ColumnDefinitions.Count));
                 grid.Children.Add(grd);
 
             }
@@ -96,7 +98,8 @@ namespace MyDataGrid
                 lblFilteredItems.VerticalAlignment = VerticalAlignment.Bottom;
                 lblFilteredItems.HorizontalAlignment = HorizontalAlignment.Center;
 
-                Grid.SetRow(lblFilteredItems, 0);
+                Grid.SetRow(lblFilteredItems, grid.RowDefinitions.Count - 1);
+                Grid.SetColumnSpan(lblFilteredItems, Math.Max(1, grid.ColumnDefinitions.Count));
                 grid.Children.Add(lblFilteredItems);
 
             }
