@@ -44,7 +44,7 @@ namespace Infragistics.Windows.DataPresenter
             set
             {
                 activeRecord = value;
-                SelectedItem = value?.DataItem;
+                SelectedItem = value.DataItem;
             }
         }
 
