@@ -35,8 +35,8 @@ namespace MyDataGrid
             menuItemExportToExcel = new Infragistics.Controls.Menus.XamMenuItem() { Header = "Export To Excel" };
             myDataGrid = new XamDataGrid();
 
-            // The layout is built on Loaded because the template's Grid only exists after the
-            // template is applied.
+            // The layout is built on the first Loaded because the template's Grid only exists
+            // after the template is applied.
             this.Loaded += myGrid_Loaded;
             this.RecordsInViewChanged += myGrid_RecordsInViewChanged;
             menuItemCopy.Click += menuItemCopy_Click;
@@ -50,13 +50,15 @@ namespace MyDataGrid
 
         void myGrid_Loaded(object sender, RoutedEventArgs e)
         {
+            // A later Loaded (the control re-hosted) finds the layout already in the template.
+            this.Loaded -= myGrid_Loaded;
             myDataGrid = sender as XamDataGrid;
                 
             // Takes the first Grid in this control's visual tree and extends it with an extra row
             // that hosts the label and the search bar.
             Grid grid=Utilities.GetDescendantFromType(myDataGrid, typeof(Grid), false) as Grid;
             // The label and search bar are added only if records exist when the control loads.
-            // Otherwise only the hint is shown, and the search bar is never created for this
+            // With no records only the hint is shown, and the search bar is never created for this
             // instance.
             if (grid != null && myDataGrid.Records.Count>0)
             {
@@ -88,7 +90,7 @@ namespace MyDataGrid
                 grid.Children.Add(grd);
 
             }
-            else
+            else if (grid != null)
             {
                 // In the empty case the hint gets a star row and is centred.
                 grid.RowDefinitions.Add(new RowDefinition() { Height = new GridLength(1, GridUnitType.Star) });
@@ -148,9 +150,11 @@ namespace MyDataGrid
                 exporter.Export(myDataGrid, filename, Infragistics.Documents.Excel.WorkbookFormat.Excel2007, options);
                 // Starting the file by name opens the workbook with whatever application the shell
                 // associates with .xlsx.
-                System.Diagnostics.Process ps = new Process();
-                ps.StartInfo.FileName = filename;
-                ps.Start();
+                using (System.Diagnostics.Process ps = new Process())
+                {
+                    ps.StartInfo.FileName = filename;
+                    ps.Start();
+                }
             }
             catch (Exception ex)
             {
