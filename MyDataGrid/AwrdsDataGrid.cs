@@ -26,13 +26,13 @@ namespace MyDataGrid
         /// export then act on.
         /// </summary>
         XamDataGrid myDataGrid;
-        public AwrdsDataGrid() : base()
+        public AwrdsDataGrid()
         {
             lblFilteredItems= new Label();
             contextMenuManager1 = new ContextMenuManager();
             xamContextMenu1 = new XamContextMenu();
-            menuItemCopy = new Infragistics.Controls.Menus.XamMenuItem() { Header = "Copy" };
-            menuItemExportToExcel = new Infragistics.Controls.Menus.XamMenuItem() { Header = "Export To Excel" };
+            menuItemCopy = new XamMenuItem() { Header = "Copy" };
+            menuItemExportToExcel = new XamMenuItem() { Header = "Export To Excel" };
             myDataGrid = new XamDataGrid();
 
             // The layout is built on the first Loaded because the template's Grid only exists
@@ -150,7 +150,7 @@ namespace MyDataGrid
                 exporter.Export(myDataGrid, filename, Infragistics.Documents.Excel.WorkbookFormat.Excel2007, options);
                 // Starting the file by name opens the workbook with whatever application the shell
                 // associates with .xlsx.
-                using (System.Diagnostics.Process ps = new Process())
+                using (Process ps = new Process())
                 {
                     ps.StartInfo.FileName = filename;
                     ps.Start();

@@ -58,7 +58,7 @@ namespace MyDataGrid
             {
                 // Hooking the grid's KeyDown lets Ctrl+F toggle the bar while focus is in the grid
                 // rather than in the bar.
-                grid.KeyDown += new KeyEventHandler(UserControl_KeyDown);
+                grid.KeyDown += UserControl_KeyDown;
 
                 Binding b = new Binding();
                 b.Source = searchBox;
