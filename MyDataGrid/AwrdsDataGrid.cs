@@ -64,16 +64,13 @@ namespace MyDataGrid
             {
                 // The Auto row sizes to the label and search bar, so the grid's existing rows keep
                 // their space.
-                grid.RowDefinitions.Add(new RowDefinition() { Height = new GridLength(1, GridUnitType.Auto)});
+                grid.RowDefinitions.Add(new RowDefinition() { Height = GridLength.Auto});
                 Grid grd = new Grid();
                 grd.HorizontalAlignment = HorizontalAlignment.Stretch;
                 grd.VerticalAlignment = VerticalAlignment.Top;
 
-                RowDefinition row1 = new RowDefinition(){ Height = new GridLength(1, GridUnitType.Star)};
-                RowDefinition row2 = new RowDefinition(){ Height = new GridLength(1, GridUnitType.Auto)};
-
-                grd.RowDefinitions.Add(row1);
-                grd.RowDefinitions.Add(row2);
+                grd.RowDefinitions.Add(new RowDefinition(){ Height = new GridLength(1, GridUnitType.Star)});
+                grd.RowDefinitions.Add(new RowDefinition(){ Height = GridLength.Auto});
 
                 lblFilteredItems.VerticalAlignment = VerticalAlignment.Bottom;
                 lblFilteredItems.HorizontalAlignment = HorizontalAlignment.Left;
